@@ -45,7 +45,8 @@ namespace GooglyEyes
 		{
 			// Applies every Harmony patch in this assembly under the plugin GUID, before any
 			// assets are loaded.
-			_harmony = Harmony.CreateAndPatchAll(Assembly.GetExecutingAssembly(), PluginGUID);
+			_harmony = new Harmony(PluginGUID);
+			_harmony.PatchAll(Assembly.GetExecutingAssembly());
 			Log = base.Logger;
 			// Order matters. LoadAssets reads from the bundle that LoadBundle sets, and
 			// AddFlyingEye reads the Eye fields that LoadAssets fills.
