@@ -43,7 +43,7 @@ namespace Jotunn.Configs
 {
 	public class CreatureConfig
 	{
-		public DropConfig[] DropConfigs = Array.Empty<DropConfig>();
+		public DropConfig[] DropConfigs;
 	}
 
 	public class DropConfig

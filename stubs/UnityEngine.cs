@@ -26,7 +26,6 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			Component component = (Component)Activator.CreateInstance(componentType, true);
-			component.name = name;
 			component.gameObject = this;
 			components.Add(component);
 			Call(component, "Awake");
