@@ -32,8 +32,8 @@ foreach (var prefab in PrefabManager.Instance.Prefabs.Where(prefab => prefab.Pre
 
 // SpawnThat's configuration pass.
 Console.WriteLine("World spawners:");
-foreach (var spawner in SpawnerConfigurationManager.Configure().WorldSpawners.Values)
-	Console.WriteLine($"  {spawner.Id}: " + string.Join(", ", spawner.Settings.Select(setting => $"{setting.Key} {setting.Value}")));
+foreach (var (id, spawner) in SpawnerConfigurationManager.Configure().WorldSpawners)
+	Console.WriteLine($"  {id}: " + string.Join(", ", spawner.Settings.Select(setting => $"{setting.Key} {setting.Value}")));
 
 // The game sets up the language named on the command line.
 string language = args.Length > 0 ? args[0] : "English";

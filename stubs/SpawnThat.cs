@@ -17,7 +17,7 @@ namespace SpawnThat.Spawners
 		public WorldSpawnBuilder ConfigureWorldSpawner(uint id)
 		{
 			if (!WorldSpawners.TryGetValue(id, out WorldSpawnBuilder builder))
-				WorldSpawners[id] = builder = new WorldSpawnBuilder(id);
+				WorldSpawners[id] = builder = new WorldSpawnBuilder();
 			return builder;
 		}
 	}
@@ -37,13 +37,6 @@ namespace SpawnThat.Spawners
 
 	public class WorldSpawnBuilder
 	{
-		public WorldSpawnBuilder(uint id)
-		{
-			Id = id;
-		}
-
-		public uint Id { get; }
-
 		// Each setting under its setter's name less "Set", in the order first set.
 		public readonly Dictionary<string, object> Settings = new Dictionary<string, object>();
 
