@@ -59,10 +59,11 @@ namespace GooglyEyes
 			PrefabManager.OnVanillaPrefabsAvailable += FixSFX;
 
 			try {
-				// SpawnThat is referenced only here. If subscribing fails, the error goes to the
-				// console and the plugin keeps running with its creatures registered, but without
-				// any biome spawns.
-				SpawnThat.Spawners.SpawnerConfigurationManager.OnConfigure += ConfigureBiomeSpawners;
+				// SpawnThat is referenced only inside this lambda, which is compiled when it is
+				// called here, not with Awake. If SpawnThat is missing or subscribing fails, the
+				// error goes to the console and the plugin keeps running with its creatures
+				// registered, but without any biome spawns.
+				((Action)(() => SpawnThat.Spawners.SpawnerConfigurationManager.OnConfigure += ConfigureBiomeSpawners))();
 			}
 			catch (Exception ex) {
 				Console.WriteLine(ex);
