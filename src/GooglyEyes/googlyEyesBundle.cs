@@ -146,14 +146,14 @@ namespace GooglyEyes
 				// The attacks are registered as items rather than plain prefabs. The creature
 				// prefabs refer to them by name, so the asset names must stay in step with the
 				// bundle.
-				CustomItem psBlowAway = new CustomItem(Ability1, false);
-				ItemManager.Instance.AddItem(psBlowAway);
+				CustomItem psAttack1 = new CustomItem(Ability1, false);
+				ItemManager.Instance.AddItem(psAttack1);
 				Ability2 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_Attack2_GE");
-				CustomItem psCombust = new CustomItem(Ability2, false);
-				ItemManager.Instance.AddItem(psCombust);
+				CustomItem psAttack2 = new CustomItem(Ability2, false);
+				ItemManager.Instance.AddItem(psAttack2);
 				Ability3 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_Attack3_GE");
-				CustomItem psIce = new CustomItem(Ability3, false);
-				ItemManager.Instance.AddItem(psIce);
+				CustomItem psAttack3 = new CustomItem(Ability3, false);
+				ItemManager.Instance.AddItem(psAttack3);
 
 				AbilityShadow1 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_Attack1Shadow_GE");
 				CustomItem psShadow1 = new CustomItem(AbilityShadow1, false);
@@ -217,31 +217,31 @@ namespace GooglyEyes
 
 				Debug.Log("Googly Eyes: Beam Attacks");
 				Ability4 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamAcid_GE");
-				CustomItem psCast = new CustomItem(Ability4, false);
-				ItemManager.Instance.AddItem(psCast);
+				CustomItem psBeamAcid = new CustomItem(Ability4, false);
+				ItemManager.Instance.AddItem(psBeamAcid);
 				Ability5 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamFire_GE");
-				CustomItem psDeath = new CustomItem(Ability5, false);
-				ItemManager.Instance.AddItem(psDeath);
+				CustomItem psBeamFire = new CustomItem(Ability5, false);
+				ItemManager.Instance.AddItem(psBeamFire);
 				Ability6 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamFrost_GE");
-				CustomItem psAlert = new CustomItem(Ability6, false);
-				ItemManager.Instance.AddItem(psAlert);
+				CustomItem psBeamFrost = new CustomItem(Ability6, false);
+				ItemManager.Instance.AddItem(psBeamFrost);
 				Ability7 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamLightning_GE");
-				CustomItem psHit = new CustomItem(Ability7, false);
-				ItemManager.Instance.AddItem(psHit);
+				CustomItem psBeamLightning = new CustomItem(Ability7, false);
+				ItemManager.Instance.AddItem(psBeamLightning);
 				Ability8 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamShadow_GE");
-				CustomItem psHit3 = new CustomItem(Ability8, false);
-				ItemManager.Instance.AddItem(psHit3);
+				CustomItem psBeamShadow = new CustomItem(Ability8, false);
+				ItemManager.Instance.AddItem(psBeamShadow);
 				Ability9 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamScorch_GE");
-				CustomItem psHit4 = new CustomItem(Ability9, false);
-				ItemManager.Instance.AddItem(psHit4);
+				CustomItem psBeamScorch = new CustomItem(Ability9, false);
+				ItemManager.Instance.AddItem(psBeamScorch);
 				Ability10 = GooglyEyesBundle.LoadAsset<GameObject>("FlyingEyE_AttackBeamPoison_GE");
-				CustomItem psTaunt = new CustomItem(Ability10, false);
-				ItemManager.Instance.AddItem(psTaunt);
+				CustomItem psBeamPoison = new CustomItem(Ability10, false);
+				ItemManager.Instance.AddItem(psBeamPoison);
 
 				Debug.Log("Googly Eyes: Projectile");
 				Projectile1 = GooglyEyesBundle.LoadAsset<GameObject>("Projectile_EyeBeam_GE");
-				CustomPrefab projFire = new CustomPrefab(Projectile1, true);
-				PrefabManager.Instance.AddPrefab(projFire);
+				CustomPrefab projEyeBeam = new CustomPrefab(Projectile1, true);
+				PrefabManager.Instance.AddPrefab(projEyeBeam);
 
 				Debug.Log("Googly Eyes: SFX");
 				SFX1 = GooglyEyesBundle.LoadAsset<GameObject>("SFX_FlyingEyeAlert_GE");
@@ -258,7 +258,7 @@ namespace GooglyEyes
 				CustomPrefab sfxAttack3 = new CustomPrefab(SFX4, false);
 				PrefabManager.Instance.AddPrefab(sfxAttack3);
 				SFX5 = GooglyEyesBundle.LoadAsset<GameObject>("SFX_FlyingEyeCast_GE");
-				var sfxCast = new CustomPrefab(SFX5, false);
+				CustomPrefab sfxCast = new CustomPrefab(SFX5, false);
 				PrefabManager.Instance.AddPrefab(sfxCast);
 				SFX6 = GooglyEyesBundle.LoadAsset<GameObject>("SFX_FlyingEyeDeath_GE");
 				CustomPrefab sfxDeath = new CustomPrefab(SFX6, false);
