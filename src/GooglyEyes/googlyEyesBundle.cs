@@ -321,14 +321,12 @@ namespace GooglyEyes
 		{
 			try {
 				Debug.Log("GooglyEyes: Flying Eye");
-				GameObject _eye1 = Eye1;
-				bool fixRef1 = false;
 
 				// Chance is a percentage per kill. The trophy drops 2% of the time. Coins always
 				// drop, between 1 and 15. Ooze has a 25% chance, Guck 2%, and Entrails 5% for 1 or
 				// 2. All seven colours share this table except for their own trophy.
-				CreatureConfig creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				CreatureConfig creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEye_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -339,17 +337,15 @@ namespace GooglyEyes
 
 				// The creature is registered without reference fixing. Its drops name items by
 				// string, so the trophy names must match the ones registered in LoadAssets.
-				CustomCreature customCreature1 = new CustomCreature(_eye1, fixRef1, creatureConfig1);
+				CustomCreature customCreature1 = new CustomCreature(Eye1, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature1);
 
 				Debug.Log("GooglyEyes: Flying Eye Black");
-				GameObject _eye2 = Eye2;
-				bool fixRef2 = false;
 
 				// A new CreatureConfig is created for each colour, so changing this table does not
 				// alter the one already handed to an earlier creature.
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyeBlack_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -358,15 +354,13 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature2 = new CustomCreature(_eye2, fixRef2, creatureConfig1);
+				CustomCreature customCreature2 = new CustomCreature(Eye2, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature2);
 
 				Debug.Log("GooglyEyes: Flying Eye Blue");
-				GameObject _eye3 = Eye3;
-				bool fixRef3 = false;
 
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyeBlue_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -375,15 +369,13 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature3 = new CustomCreature(_eye3, fixRef3, creatureConfig1);
+				CustomCreature customCreature3 = new CustomCreature(Eye3, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature3);
 
 				Debug.Log("GooglyEyes: Flying Eye Green");
-				GameObject _eye4 = Eye4;
-				bool fixRef4 = false;
 
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyeGreen_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -392,15 +384,13 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature4 = new CustomCreature(_eye4, fixRef4, creatureConfig1);
+				CustomCreature customCreature4 = new CustomCreature(Eye4, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature4);
 
 				Debug.Log("GooglyEyes: Flying Eye Pink");
-				GameObject _eye5 = Eye5;
-				bool fixRef5 = false;
 
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyePink_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -409,16 +399,14 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature5 = new CustomCreature(_eye5, fixRef5, creatureConfig1);
+				CustomCreature customCreature5 = new CustomCreature(Eye5, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature5);
 
 				
 				Debug.Log("GooglyEyes: Flying Eye Purple");
-				GameObject _eye6 = Eye6;
-				bool fixRef6 = false;
 
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyePurple_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -427,16 +415,14 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature6 = new CustomCreature(_eye6, fixRef6, creatureConfig1);
+				CustomCreature customCreature6 = new CustomCreature(Eye6, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature6);
 
 				
 				Debug.Log("GooglyEyes: Flying Eye White");
-				GameObject _eye7 = Eye7;
-				bool fixRef7 = false;
 
-				creatureConfig1 = new CreatureConfig();
-				creatureConfig1.DropConfigs = new DropConfig[]
+				creatureConfig = new CreatureConfig();
+				creatureConfig.DropConfigs = new DropConfig[]
 				{
 					new DropConfig(){ Item = "Trophy_FlyingEyeWhite_GE", MinAmount = 1, MaxAmount = 1, Chance = 2f},
 					new DropConfig(){ Item = "Coins", MinAmount = 1, MaxAmount = 15, Chance = 100f},
@@ -445,7 +431,7 @@ namespace GooglyEyes
 					new DropConfig(){ Item = "Entrails", MinAmount = 1, MaxAmount = 2, Chance = 5f}
 				};
 
-				CustomCreature customCreature7 = new CustomCreature(_eye7, fixRef7, creatureConfig1);
+				CustomCreature customCreature7 = new CustomCreature(Eye7, false, creatureConfig);
 				CreatureManager.Instance.AddCreature(customCreature7);
 			}
 			catch (Exception ex) {
