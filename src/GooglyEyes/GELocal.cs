@@ -7,7 +7,7 @@ namespace GooglyEyes
 	[HarmonyPatch]
 	public class GELocal
 	{
-		private static Localization lcl;
+		private static Localization localization;
 
 		private static Dictionary<string, string> english = new Dictionary<string, string>
 		{
@@ -364,67 +364,67 @@ namespace GooglyEyes
 		/// <summary>
 		/// Active table chosen by init.
 		/// </summary>
-		public static Dictionary<string, string> t;
+		public static Dictionary<string, string> activeTable;
 
 		/// <summary>
 		/// Any language other than Russian, English or Turkish falls through to German, including
 		/// unknown or empty names.
 		/// </summary>
-		public static void init(string lang, Localization l)
+		public static void init(string lang, Localization instance)
 		{
 			// Kept so AddWord can reach the Localization instance passed to SetupLanguage.
-			lcl = l;
+			localization = instance;
 			if (lang == "Russian")
 			{
-				t = russian;
+				activeTable = russian;
 				return;
 			}
 			if (lang == "English")
 			{
-				t = english;
+				activeTable = english;
 				return;
 			}
 			if (lang == "Turkish")
 			{
-				t = turkish;
+				activeTable = turkish;
 				return;
 			}
-			t = german;
+			activeTable = german;
 		}
 
 		public static void AddWord(object[] element)
 		{
 			// Localization.AddWord is reached by reflection, and element must hold the key and
 			// then the text, in that order, to match its two parameters.
-			MethodInfo method = AccessTools.Method(typeof(Localization), "AddWord", null, null);
-			method.Invoke(lcl, element);
+			MethodInfo method = AccessTools.Method(typeof(Localization), "AddWord");
+			method.Invoke(localization, element);
 		}
 
 		/// <summary>
 		/// English holds the full key set: each key is added with the active table's text, or with
 		/// the English text when the active table lacks it.
 		/// </summary>
-		public static void UpdateDictinary()
+		public static void UpdateDictionary()
 		{
 			// The missing keys are appended with no separator and the result is never read.
-			string text = "Missing Words:";
+			string missingWords = "Missing Words:";
 			foreach (KeyValuePair<string, string> item in english)
 			{
-				if (t.ContainsKey(item.Key))
+				if (activeTable.ContainsKey(item.Key))
 				{
-					AddWord(new object[2]
+					AddWord(new object[]
 					{
 						item.Key,
-						t[item.Key]
+						activeTable[item.Key]
 					});
 					continue;
 				}
-				AddWord(new object[2]
+				AddWord(new object[]
 				{
 					item.Key,
 					item.Value
 				});
-				text += item.Key;
+				missingWords += item.Key;
 			}
 		}
 
@@ -438,7 +438,7 @@ namespace GooglyEyes
 			public static void Postfix(Localization __instance, string language)
 			{
 				init(language, __instance);
-				UpdateDictinary();
+				UpdateDictionary();
 			}
 		}
 	}
