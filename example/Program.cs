@@ -1,4 +1,4 @@
-// The start: does the loader's and the game's part for the plug-in, and prints what each job did.
+// The start: does the loader's and the game's part for the plug-in, and prints what it did.
 // Usage: dotnet run --project example [language]   (English when none)
 using System;
 using System.Linq;
